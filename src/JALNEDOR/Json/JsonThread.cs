@@ -1,0 +1,11 @@
+namespace JALNEDOR.Json
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Empty host component for the shared request coroutines.
+    /// </summary>
+    public class JsonThread : MonoBehaviour
+    {
+    }
+}

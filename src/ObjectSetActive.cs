@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets a GameObject active or inactive when OnClick is called.
+/// </summary>
+[ExecuteInEditMode]
+public class ObjectSetActive : MonoBehaviour
+{
+    [SerializeField] private GameObject target = null;
+    [SerializeField] private bool active = false;
+
+    private void OnEnable()
+    {
+        // Every enable replaces the inspector target with this object itself.
+        target = this.gameObject;
+    }
+
+    public void OnClick()
+    {
+        if (target == null)
+        {
+            return;
+        }
+
+        target.SetActive(active);
+    }
+}
