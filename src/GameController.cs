@@ -831,7 +831,7 @@ public class GameController : GameControllerBase
 		// Result 0 marks a clear. Save reports 1 for an interrupted session.
 		SendPlayStatus(0);
 
-        ShowResultInterstitial(null);
+        ShowResultInterstitial(() => RateCheck(0));
     }
 
 	/// <summary>

@@ -33,6 +33,7 @@ public class MainManager : MonoBehaviour
     {
         AppLovin.InitializeSdk();
         DontDestroyOnLoad(gameObject);
+        Language.SetLanguage();
         Referrer referrer = new Referrer();
         // A new user gets referrer and Firebase setup only after Register succeeds. An existing ID
         // sets them up immediately.

@@ -1,0 +1,16 @@
+namespace JALNEDOR
+{
+    using System;
+
+    /// <summary>
+    /// ユーザーDto
+    /// </summary>
+    [Serializable]
+    public class UserDto
+    {
+        /// <summary>
+        /// ユーザーID
+        /// </summary>
+        public string generateId;
+    }
+}

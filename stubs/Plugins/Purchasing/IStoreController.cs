@@ -1,0 +1,10 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing.IStoreController).
+namespace UnityEngine.Purchasing
+{
+    public interface IStoreController
+    {
+        ProductCollection products { get; }
+        void InitiatePurchase(string productId);
+        void ConfirmPendingPurchase(Product product);
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for the Tapjoy Unity SDK (TapjoyUnity.Internal.UnityCompat.SceneCompat): the scene fields the SDK reads.
+namespace TapjoyUnity.Internal.UnityCompat
+{
+    public class SceneCompat
+    {
+        public readonly object scene;
+        public readonly bool isValid;
+        public readonly int buildIndex;
+        public readonly string name;
+        public readonly string path;
+
+        public SceneCompat(object scene, bool isValid, int buildIndex, string name, string path)
+        {
+            this.scene = scene;
+            this.isValid = isValid;
+            this.buildIndex = buildIndex;
+            this.name = name;
+            this.path = path;
+        }
+
+        public override string ToString()
+        {
+            return name + "(" + buildIndex + ")";
+        }
+    }
+}

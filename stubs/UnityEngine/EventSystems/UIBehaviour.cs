@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: UIBehaviour, the base of the UI components (UnityEngine.EventSystems).
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Start()
+        {
+        }
+    }
+}

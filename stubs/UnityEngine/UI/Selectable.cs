@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine: Selectable, the base of the UI controls (UnityEngine.UI).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour
+    {
+        [SerializeField] private bool m_Interactable = true;
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+    }
+}
