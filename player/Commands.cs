@@ -8,6 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static Ui;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// The command loop (one command a line on stdin) and the screen printer.

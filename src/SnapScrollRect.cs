@@ -36,8 +36,12 @@ public class SnapScrollRect : ScrollRect
 
     private void Move()
     {
-        float t = moveTime <= 0 ? 1f : Mathf.Clamp01(timer / moveTime);
-        content.anchoredPosition = new Vector2(Mathf.Lerp(fromX, toX, t), content.anchoredPosition.y);
+        float t = moveTime <= 0 ? 1f : timer / moveTime;
+        if (t > 1f)
+        {
+            t = 1f;
+        }
+        content.anchoredPosition = new Vector2(fromX + (toX - fromX) * t, content.anchoredPosition.y);
         if (t >= 1f)
         {
             moving = false;

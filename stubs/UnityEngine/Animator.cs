@@ -28,8 +28,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            float length = m_Controller != null ? m_Controller.length : 1f;
-            return new AnimatorStateInfo(length, m_Controller != null ? time / length : 0);
+            return new AnimatorStateInfo(m_Controller != null ? time / m_Controller.length : 0);
         }
 
         private void Update()

@@ -11,10 +11,6 @@ namespace UnityEngine
         [NonSerialized] internal bool asset;   // made by Engine.CreatePrefab: no messages, in no scene
         [NonSerialized] internal bool keep;    // DontDestroyOnLoad
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -25,6 +21,8 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
+
+        public GameObject gameObject => this;
 
         public bool activeSelf => active;
 
@@ -63,8 +61,6 @@ namespace UnityEngine
             }
             return default;
         }
-
-        public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {

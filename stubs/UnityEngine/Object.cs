@@ -31,9 +31,12 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Copy(original);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Copy(original, null);
 
-        public static Object Instantiate(Object original) => Cloner.Copy(original);
+        /// <summary>The copy goes under parent with the original's local values.</summary>
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Copy(original, parent);
+
+        public static Object Instantiate(Object original) => Cloner.Copy(original, null);
 
         /// <summary>Destroys at the end of the frame, or t seconds later.</summary>
         public static void Destroy(Object obj, float t = 0f)
@@ -44,7 +47,9 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target is Component c ? c.gameObject : target as GameObject;
-            if (go != null) go.transform.root.gameObject.keep = true;
+            if (go == null) return;
+            if (go.transform.parent == null) go.keep = true;
+            else Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
         }
 
         /// <summary>The first active component of type T in the loaded scenes.</summary>

@@ -29,8 +29,6 @@ namespace UnityEngine
 
         public Color GetPixel(int x, int y) => pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)];
 
-        public Color[] GetPixels() => (Color[])pixels.Clone();
-
         public void SetPixels(Color[] colors) => Array.Copy(colors, pixels, pixels.Length);
 
         /// <summary>Nothing to upload: pixels are only kept in memory.</summary>

@@ -20,8 +20,6 @@ namespace UnityEngine
             set => SetParent(value);
         }
 
-        public Transform root => parentRef == null ? this : parentRef.root;
-
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
@@ -77,18 +75,12 @@ namespace UnityEngine
 
         public Transform FindChild(string name) => Find(name);
 
-        public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.IndexOf(this);
-
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             if (parentRef == null) return;
             parentRef.children.Remove(this);
-            parentRef.children.Insert(Math.Clamp(index, 0, parentRef.children.Count), this);
+            parentRef.children.Add(this);
         }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         /// <summary>Puts t in this transform's place (hierarchy and values), for AddComponent&lt;RectTransform&gt;.</summary>
         internal Transform Replace(Transform t)

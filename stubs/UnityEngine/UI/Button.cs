@@ -1,10 +1,11 @@
 // Stand-in for the Unity engine: UI Button; the player presses it with onClick.Invoke() (UnityEngine.UI).
 using System;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable
+    public class Button : UIBehaviour
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent

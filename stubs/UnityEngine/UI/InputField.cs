@@ -1,10 +1,11 @@
-// Stand-in for the Unity engine: UI InputField; a new text fires onValueChanged and shows in textComponent (UnityEngine.UI).
+// Stand-in for the Unity engine: UI InputField; a new text fires onValueChanged (UnityEngine.UI).
 using System;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class InputField : Selectable
+    public class InputField : UIBehaviour
     {
         [Serializable]
         public class OnChangeEvent : UnityEvent<string>
@@ -12,14 +13,7 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private string m_Text = "";
-        [SerializeField] private Text m_TextComponent;
         [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-
-        public Text textComponent
-        {
-            get { return m_TextComponent; }
-            set { m_TextComponent = value; }
-        }
 
         public OnChangeEvent onValueChanged
         {
@@ -38,10 +32,6 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_Text = value;
-                if (m_TextComponent != null)
-                {
-                    m_TextComponent.text = m_Text;
-                }
                 m_OnValueChanged.Invoke(m_Text);
             }
         }

@@ -1,10 +1,11 @@
 // Stand-in for the Unity engine: UI Toggle; setting isOn to a new value fires onValueChanged (UnityEngine.UI).
 using System;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Toggle : Selectable
+    public class Toggle : UIBehaviour
     {
         [Serializable]
         public class ToggleEvent : UnityEvent<bool>
