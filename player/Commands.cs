@@ -46,31 +46,37 @@ static class Commands
     public static void Loop()
     {
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while ((line = Console.ReadLine()) != null && Run(line))
         {
-            string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (a.Length == 0 || a[0].StartsWith("#"))
+        }
+    }
+
+    /// <summary>Carries out one typed line and prints the screen; false after quit.</summary>
+    public static bool Run(string line)
+    {
+        string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (a.Length == 0 || a[0].StartsWith("#"))
+        {
+            return true;
+        }
+        Console.WriteLine("> " + string.Join(" ", a));
+        if (a[0] == "quit")
+        {
+            Engine.ApplicationQuit();
+            return false;
+        }
+        try
+        {
+            if (Do(a))
             {
-                continue;
-            }
-            Console.WriteLine("> " + string.Join(" ", a));
-            if (a[0] == "quit")
-            {
-                Engine.ApplicationQuit();
-                return;
-            }
-            try
-            {
-                if (Do(a))
-                {
-                    Show();
-                }
-            }
-            catch (Exception e)
-            {
-                Console.WriteLine("[Exception] " + e);
+                Show();
             }
         }
+        catch (Exception e)
+        {
+            Console.WriteLine("[Exception] " + e);
+        }
+        return true;
     }
 
     /// <summary>Carries out one command; false when nothing changed (so nothing is printed).</summary>
@@ -103,7 +109,7 @@ static class Commands
                 }
                 break;
             case "tap":
-                GameObject cell = a.Length > 2 ? Cell(a[1], a[2]) : null;
+                GameObject cell = Cell(arg, a.Length > 2 ? a[2] : "");
                 if (cell == null) return false;
                 Pointer("down", cell);
                 Frames(1);
@@ -164,15 +170,15 @@ static class Commands
     static T Find<T>(string id)
     {
         string name = id;
-        int n = 1;
         int hash = id.LastIndexOf('#');
-        if (hash > 0 && int.TryParse(id.Substring(hash + 1), out int k))
+        int n = 0;
+        bool numbered = hash > 0 && int.TryParse(id.Substring(hash + 1), out n);
+        if (numbered)
         {
             name = id.Substring(0, hash);
-            n = k;
         }
         List<GameObject> named = Engine.Objects.Where(o => o.activeInHierarchy && o.name == name).ToList();
-        IEnumerable<GameObject> pick = hash > 0 ? named.Skip(n - 1).Take(1) : named;
+        IEnumerable<GameObject> pick = numbered ? named.Skip(n - 1).Take(1) : named;
         foreach (GameObject o in pick)
         {
             T t = o.GetComponent<T>();
@@ -181,7 +187,7 @@ static class Commands
                 return t;
             }
         }
-        Console.WriteLine("nothing named " + id + " here");
+        Console.WriteLine("no " + (typeof(T).IsInterface ? "touch target" : typeof(T).Name) + " named " + id + " here");
         return default;
     }
 
@@ -287,7 +293,7 @@ static class Commands
                 : o.GetComponent<InputField>() is InputField f ? "<" + id + " \"" + f.text + "\">"
                 : o.GetComponent<Dropdown>() is Dropdown d ? "<" + id + " " + d.value + ": " + string.Join("|", d.options.Select(x => x.text)) + ">"
                 : o.GetComponent<Button>() != null ? "[" + id + "]" : "<" + id + ">";
-            Console.WriteLine("  " + line + (parts.ContainsKey(o) ? " " + string.Join(" ", parts[o]) : ""));
+            Console.WriteLine(("  " + line + (parts.ContainsKey(o) ? " " + string.Join(" ", parts[o]) : "")).TrimEnd());
         }
 
         foreach (IGrouping<Transform, Mass> board in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Mass>()).Where(m => m != null).GroupBy(m => m.transform.parent))

@@ -19,7 +19,16 @@ static class Program
     static void Main(string[] args)
     {
         int i = Array.IndexOf(args, "--prefs");
-        PlayerPrefs.FilePath = i >= 0 && i + 1 < args.Length ? args[i + 1] : "player-prefs.txt";
+        Boot(i >= 0 && i + 1 < args.Length ? args[i + 1] : "player-prefs.txt");
+        Commands.Frames(60);
+        Commands.Show();
+        Commands.Loop();
+    }
+
+    /// <summary>Registers the assets and scenes, loads scene 0 and runs frames until the title shows.</summary>
+    public static void Boot(string prefs)
+    {
+        PlayerPrefs.FilePath = prefs;
 
         // The sound pool asset: one blank clip per name listed in Resources/SoundPool.json.
         SoundNames names = JsonUtility.FromJson<SoundNames>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "SoundPool.json")));
@@ -36,8 +45,5 @@ static class Program
         {
             Commands.Frames(1);
         }
-        Commands.Frames(60);
-        Commands.Show();
-        Commands.Loop();
     }
 }

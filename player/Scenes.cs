@@ -147,25 +147,26 @@ static class Scenes
         GameObject panel = Obj("RecordPanel", canvas);
         RecordScrollManager records = panel.AddComponent<RecordScrollManager>();
         Label(panel, "RecordTitle", "", "record_title");
-        ScrollRectEx scroll = Add<ScrollRectEx>(panel, "RecordScroll");
-        Rt(scroll, 1000, 400);
-        SnapScrollRect snap = scroll.gameObject.AddComponent<SnapScrollRect>();
-        GameObject content = Obj("RecordContent", scroll.gameObject);
-        scroll.content = Rt(content.transform, 3000, 400);
+        // Three pages side by side in a snapping scroll; each page is a list that reports taps.
+        SnapScrollRect snap = Add<SnapScrollRect>(panel, "RecordScroll");
+        Rt(snap, 1000, 400);
+        snap.content = Rt(Obj("RecordContent", snap.gameObject).transform, 3000, 400);
         List<GameObject> pages = new List<GameObject>();
         List<GameObject> marks = new List<GameObject>();
         for (int i = 0; i < 3; i++)
         {
             int page = i;
-            pages.Add(Obj("RecordPage" + (i + 1), content));
+            ScrollRectEx list = Add<ScrollRectEx>(snap.content.gameObject, "RecordPage" + (i + 1));
+            list.content = Rt(Obj("RecordList", list.gameObject).transform);
+            pages.Add(list.gameObject);
             marks.Add(Img(panel, "RecordPage" + (i + 1) + "Mark", "page_mark").gameObject);
-            Btn(panel, "RecordPage" + (i + 1) + "Button", () => records.SnapScrollRect(page));
+            Label(Btn(panel, "RecordPage" + (i + 1) + "Button", () => records.SnapScrollRect(page)).gameObject, "Label", "" + (i + 1));
         }
         Btn(panel, "RecordResetButton", records.Reset, "record_reset");
         Set(records, "recordList", pages);
         Set(records, "recordUseList", pages);
         Set(records, "recordButtonList", marks);
-        Set(records, "content", scroll.content);
+        Set(records, "content", snap.content);
         Set(records, "snapScrollRect", snap);
     }
 
@@ -374,11 +375,13 @@ static class Scenes
         Label(frame, "ResultTimeLabel", "", "result_time");
         Set(game, "resultTimeText", Label(frame, "ResultTime"));
         Set(game, "resultMassParent", Rt(Obj("ResultBoard", frame).transform, 200, 200));
-        Set(game, "buttons", new[]
-        {
-            Btn(frame, "ResultNextButton", game.NextButton, "result_next").gameObject,
-            Btn(frame, "ResultSelectButton", game.StageSelect, "result_select").gameObject,
-        });
+        // Buttons for a stage with a next one in its genre, and for the genre's last stage.
+        GameObject next = Obj("NextButtons", frame);
+        Btn(next, "ResultNextButton", game.NextButton, "result_next");
+        Btn(next, "ResultSelectButton", game.StageSelect, "result_select");
+        GameObject last = Obj("LastButtons", frame);
+        Btn(last, "ResultSelectButton", game.StageSelect, "result_select");
+        Set(game, "buttons", new[] { next, last });
         Set(game, "resultDialog", dialog);
     }
 

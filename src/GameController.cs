@@ -1075,8 +1075,8 @@ public class GameController : GameControllerBase
             num++;
         }
 
-        // After a step back, a new move overwrites the entry at its slot rather than appending.
-        // Later entries remain, but backFlg false keeps them unreachable.
+        // After a step back, a new move overwrites the entry at its slot rather than appending,
+        // and the later entries are cut.
         if (historyList.Count < moveCount)
         {
             historyList.Add(moveString);
@@ -1085,6 +1085,7 @@ public class GameController : GameControllerBase
         {
             historyList[moveCount - 1] = moveString;
         }
+        historyList.RemoveRange(moveCount, historyList.Count - moveCount);
 
         // The stroke collapses to its end cell, so the d-pad cursor continues from where the
         // stroke ended.
@@ -4407,6 +4408,7 @@ public class GameController : GameControllerBase
         }
 
         hintCount++;
+        onemoveList.Clear();
 
         // Random pair swaps, one per cell, mix the list so the first three entries are random.
         for (int i = 0; i < tempMassList.Count; i++)

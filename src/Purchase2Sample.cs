@@ -76,7 +76,7 @@ public class Purchase2Sample : MonoBehaviour
         // Trims older text so the shown log stays near 4096 characters.
         if (beforeTextLength + afterTextLength > 4096)
         {
-            _log.text = _log.text.Substring(4096 - afterTextLength);
+            _log.text = _log.text.Substring(beforeTextLength + afterTextLength - 4096);
         }
         _log.text += _text;
         Debug.Log(_text);
