@@ -20,12 +20,11 @@ static class Program
     {
         int i = Array.IndexOf(args, "--prefs");
         Boot(i >= 0 && i + 1 < args.Length ? args[i + 1] : "player-prefs.txt");
-        Commands.Frames(60);
         Commands.Show();
         Commands.Loop();
     }
 
-    /// <summary>Registers the assets and scenes, loads scene 0 and runs frames until the title shows.</summary>
+    /// <summary>Registers the assets and scenes, loads scene 0 and runs frames until the title has started.</summary>
     public static void Boot(string prefs)
     {
         PlayerPrefs.FilePath = prefs;
@@ -45,5 +44,6 @@ static class Program
         {
             Commands.Frames(1);
         }
+        Commands.Frames(60);
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Camera; there is no renderer, so Render clears its target texture to black.
+// Stand-in for the Unity engine: Camera; there is no renderer, so Render clears its target texture to black,
+// then sends OnPostRender to the camera object's behaviours.
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -14,6 +15,10 @@ namespace UnityEngine
             if (targetTexture != null)
             {
                 System.Array.Fill(targetTexture.pixels, Color.black);
+            }
+            foreach (Behaviour b in System.Linq.Enumerable.OfType<Behaviour>(gameObject.components.ToArray()))
+            {
+                Engine.Send(b, "OnPostRender");
             }
         }
     }
