@@ -10,8 +10,8 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Stage select, play by touch and d-pad, assists, undo/redo, hint, save and resume, rating and
-/// feedback, and the result ad (jobs 5-11, 16, 27), each played through the console player.
+/// Stage select, play by touch and d-pad, assists and sound settings, undo/redo, hint, save and resume, rating and
+/// feedback, and the result ad (jobs 5-12, 16, 27), each played through the console player.
 /// </summary>
 public class GameJobTests : GameTest, IDisposable
 {
@@ -201,6 +201,20 @@ public class GameJobTests : GameTest, IDisposable
         Assert.True(RowError(0));
         Run("toggle ErrorFlashToggle off");
         Assert.False(RowError(0));
+    }
+
+    [Fact]
+    public void Settings_BgmAndSeTogglesReachTheSoundManager()
+    {
+        OpenStage(1);
+        Run("toggle BgmToggle off", "toggle SeToggle off");
+        Assert.Equal(0f, SoundManager.Volume.Bgm);
+        Assert.Equal(0f, SoundManager.Volume.Se);
+        Assert.Equal(0f, SaveData.BgmVolume);
+
+        Run("toggle BgmToggle on", "toggle SeToggle on");
+        Assert.Equal(1f, SoundManager.Volume.Bgm);
+        Assert.Equal(1f, SoundManager.Volume.Se);
     }
 
     [Fact]
