@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -15,17 +14,11 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class GameJobTests : GameTest, IDisposable
 {
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter screen = new StringWriter();
-
-    public GameJobTests()
-    {
-        Console.SetOut(screen);
-    }
+    readonly Capture screen = new Capture();
 
     void IDisposable.Dispose()
     {
-        Console.SetOut(console);
+        screen.Dispose();
         Dispose();
     }
 
@@ -334,7 +327,7 @@ public class GameJobTests : GameTest, IDisposable
     {
         ClearThreeStages();
         // The ad's loading overlay is up and holds back the rating check.
-        int mark = screen.GetStringBuilder().Length;
+        int mark = screen.ToString().Length;
         Assert.True(Shown("Loading"));
         Assert.Equal(2, SaveData.AppRateCount);
         Assert.False(Shown("SurveyDialog"));
@@ -352,7 +345,7 @@ public class GameJobTests : GameTest, IDisposable
         Assert.False(Shown("ThanksDialog"));
 
         Run("type FeedbackInput more stages please");
-        mark = screen.GetStringBuilder().Length;
+        mark = screen.ToString().Length;
         Run("click FeedbackSendButton");
         Assert.False(Shown("FeedbackDialog"));
         Assert.True(Shown("ThanksDialog"));

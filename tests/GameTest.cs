@@ -90,6 +90,16 @@ public abstract class GameTest : IDisposable
         File.Delete(prefs);
     }
 
+    /// <summary>Keeps what the game and its stand-ins print while it lives.</summary>
+    protected sealed class Capture : IDisposable
+    {
+        readonly StringWriter log = new StringWriter();
+        readonly TextWriter old = Console.Out;
+        public Capture() { Console.SetOut(TextWriter.Synchronized(log)); }
+        public void Dispose() { Console.SetOut(old); }
+        public override string ToString() { return log.ToString().Replace("\r", ""); }
+    }
+
     /// <summary>Runs frames until the condition holds (server replies come in real time).</summary>
     protected static void Until(Func<bool> condition, int seconds = 10)
     {

@@ -43,19 +43,12 @@ public class SampleJobTests : GameTest
     /// <summary>What the game prints while the action runs (and, given a condition, until it holds).</summary>
     static string Captured(Action action, Func<string, bool> until = null)
     {
-        TextWriter out0 = Console.Out;
-        StringWriter writer = new StringWriter();
-        Console.SetOut(writer);
-        try
+        using (Capture log = new Capture())
         {
             action();
-            Until(() => until == null || until(writer.ToString()));
+            Until(() => until == null || until(log.ToString()));
+            return log.ToString();
         }
-        finally
-        {
-            Console.SetOut(out0);
-        }
-        return writer.ToString();
     }
 
     /// <summary>A new object with the component, its fields set before the engine enables it.</summary>

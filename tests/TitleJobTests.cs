@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using JALNEDOR;
@@ -13,16 +12,6 @@ using Xunit;
 /// </summary>
 public class TitleJobTests : GameTest
 {
-    /// <summary>Keeps what the game and its stand-ins print while it lives.</summary>
-    sealed class Capture : IDisposable
-    {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter old = Console.Out;
-        public Capture() { Console.SetOut(TextWriter.Synchronized(log)); }
-        public void Dispose() { Console.SetOut(old); }
-        public override string ToString() { return log.ToString().Replace("\r", ""); }
-    }
-
     const string Server = "http://127.0.0.1:18080";
 
     /// <summary>Starts the game with the statics a new process has (they survive in this one).</summary>

@@ -16,9 +16,9 @@ namespace UnityEngine
             {
                 System.Array.Fill(targetTexture.pixels, Color.black);
             }
-            foreach (Behaviour b in System.Linq.Enumerable.OfType<Behaviour>(gameObject.components.ToArray()))
+            foreach (Component c in gameObject.components.ToArray())
             {
-                Engine.Send(b, "OnPostRender");
+                if (c is Behaviour b) Engine.Send(b, "OnPostRender");
             }
         }
     }

@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -20,7 +19,7 @@ namespace UnityEngine
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             if (!(original is GameObject) && !(original is Component))
             {
-                var copy = (Object)New(original.GetType());
+                var copy = (Object)JsonUtility.New(original.GetType());
                 CopyFields(original, copy, map);
                 copy.name = original.name + "(Clone)";
                 return copy;
@@ -59,9 +58,6 @@ namespace UnityEngine
             foreach (Transform child in source.transform.children) go.transform.Adopt(CopyTree(child.gameObject, map, pairs).transform);
             return go;
         }
-
-        static object New(Type t) => t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
-            ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 
         static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
@@ -114,7 +110,7 @@ namespace UnityEngine
                 return nl;
             }
             if (t.Assembly != engine && !Custom(t)) return v;
-            object copy = New(t);
+            object copy = JsonUtility.New(t);
             if (!t.IsValueType) map[v] = copy;
             CopyFields(v, copy, map);
             return copy;

@@ -99,7 +99,8 @@ namespace UnityEngine
         static bool IsSerializableClass(Type t) =>
             !typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly;
 
-        static object New(Type t) =>
+        /// <summary>A new instance, through its parameterless constructor where it has one (Instantiate uses it too).</summary>
+        internal static object New(Type t) =>
             t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
                 ? RuntimeHelpers.GetUninitializedObject(t)
                 : Activator.CreateInstance(t, true);
