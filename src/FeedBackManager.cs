@@ -101,6 +101,8 @@ public class FeedBackManager : MonoBehaviour {
         yield return new WaitForSeconds(2f);
 
         errorLabel.gameObject.SetActive(false);
+        if (desLabel != null)
+            desLabel.gameObject.SetActive(true);
     }
 
     public void OpenMailer() {
@@ -146,7 +148,7 @@ public class FeedBackManager : MonoBehaviour {
                 continue;
             }
 
-            if (popupList[i] == dropdown.captionText.text) {
+            if (dropdown != null && popupList[i] == dropdown.captionText.text) {
                 beforeText = Description[i];
                 break;
                     }

@@ -366,15 +366,16 @@ public class GameController : GameControllerBase
 
         historyList = new List<string>();
         string history = SaveData.PreHistoryLoad(SaveData.DifficultLevel);
-        // Empty pieces are skipped. Save ends every entry with "_", which leaves a trailing empty
-        // piece, and a move that changed no cell also stores an empty entry.
+        // Only the last piece is skipped: Save ends every entry with "_", which leaves a trailing
+        // empty piece. A move that changed no cell stores an empty entry, kept so the entries stay
+        // in step with moveCount.
         if (history != string.Empty)
         {
             string[] nowHistoryList = history.Split('_');
             historyList = new List<string>();
             for (int i = 0; i < nowHistoryList.Length; i++)
             {
-                if (nowHistoryList[i] != string.Empty)
+                if (i < nowHistoryList.Length - 1)
                 {
                     historyList.Add(nowHistoryList[i]);
                 }
@@ -4313,7 +4314,8 @@ public class GameController : GameControllerBase
         moveCount--;
 
         // Groups are four fields wide, "new,y,x,old", so field i + 3 is the value before the move.
-        string[] nowHistory = historyList[moveCount].Split(',');
+        // A move that changed no cell has an empty entry and no groups.
+        string[] nowHistory = historyList[moveCount].Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < nowHistory.Length; i = i + 4)
         {
             int massY = int.Parse(nowHistory[i + 1]);
@@ -4349,7 +4351,7 @@ public class GameController : GameControllerBase
 
             moveCount++;
 
-            string[] nowHistory = historyList[moveCount - 1].Split(',');
+            string[] nowHistory = historyList[moveCount - 1].Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < nowHistory.Length; i = i + 4)
             {
                 int massY = int.Parse(nowHistory[i + 1]);

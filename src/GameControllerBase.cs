@@ -83,7 +83,8 @@ public class GameControllerBase : AdEventBase
             result = 0;
         }
 
-        return secondRateDialog.Initialize(result);
+        rateFlg = secondRateDialog.Initialize(result);
+        return rateFlg;
     }
 
     protected virtual void LoadResultInterstitial()

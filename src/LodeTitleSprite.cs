@@ -82,8 +82,8 @@ public class LodeTitleSprite : MonoBehaviour
             nowTime = moveTime;
 
             nowPos++;
-            // The wrap check uses nowPos+1, so the last position is never the start of a segment.
-            if (nowPos + 1 > Positions.Length - 1)
+            // After the last position's segment, which runs back to the first, it starts over.
+            if (nowPos > Positions.Length - 1)
             {
                 nowPos = 0;
             }

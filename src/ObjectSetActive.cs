@@ -11,8 +11,8 @@ public class ObjectSetActive : MonoBehaviour
 
     private void OnEnable()
     {
-        // Every enable replaces the inspector target with this object itself.
-        target = this.gameObject;
+        // With no inspector target, this object itself is the target.
+        if (target == null) target = this.gameObject;
     }
 
     public void OnClick()

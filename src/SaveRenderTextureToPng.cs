@@ -50,6 +50,8 @@ public class SaveRenderTextureToPng : MonoBehaviour
             // The new image always goes to index -1, e.g. "SavedScreen-1.png", beside the numbered
             // reference images.
             System.IO.File.WriteAllBytes(Application.dataPath + "/Resources/SavePng/SavedScreen" + -1 + ".png", bytes);
+            Destroy(tex);
+            Destroy(tex2);
 
             //新しい画像撮り終わり-------------------
         }
@@ -83,6 +85,8 @@ public class SaveRenderTextureToPng : MonoBehaviour
             // The reference image is named by Number, so two components with the same Number
             // overwrite one file.
             System.IO.File.WriteAllBytes(Application.dataPath + "/Resources/SavePng/SavedScreen" + Number + ".png", bytes);
+            Destroy(tex);
+            Destroy(tex2);
 
             //レファレンス画像撮り終わり-------------------
         }

@@ -71,8 +71,7 @@ public class SettingManager : MonoBehaviour
     public void ChangeFlag()
     {
         openFlg = !openFlg;
-        // Unlike the other handlers this does not null-check gameController.
-        gameController.pauseFlg = openFlg;
+        if (gameController != null) gameController.pauseFlg = openFlg;
         if (animator != null)
         {
             if (openFlg)

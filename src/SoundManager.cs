@@ -249,6 +249,7 @@ public class SoundManager : MonoBehaviour
     {
         // 停止する
         BgmSource.Stop();
+        nowBgmName = string.Empty;
     }
 
     /// <summary>

@@ -149,9 +149,9 @@ public class SpritePointer : MonoBehaviour, IPointerDownHandler, IPointerEnterHa
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        // Leaving the button stops the repeat, but gm.conButtonPushed is not cleared here; only
-        // the release in ButtonUpCheck resets it.
+        // Leaving the button stops the repeat and clears the game controller's held state.
         buttonDownFlg = false;
+        gm.conButtonPushed = buttonDownFlg;
 
         switch (Language.NowLanguage)
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -165,6 +166,11 @@ public class GameJobTests : GameTest, IDisposable
         Run("wait 20");
         Assert.Equal(new Vector2Int(0, 1), Cursor);
         Assert.Equal(5, Fills);
+
+        // Dragged off the held button: the game no longer counts it as held.
+        Run("down FillAction");
+        Engine.Objects.First(o => o.name == "FillAction").GetComponent<SpritePointer>().OnPointerExit(new PointerEventData());
+        Assert.False(Game.conButtonPushed);
     }
 
     [Fact]
@@ -233,6 +239,13 @@ public class GameJobTests : GameTest, IDisposable
         Assert.Equal(new[] { 1, 0, 0, 0, 0 }, Row(1));
         Assert.Equal(1, Board[3, 3]);
         Assert.Equal(2, Fills);
+
+        // A fill stroke over crosses only changes no cell; stepping back and forward over it works.
+        Run("click BatuButton", "tap 4 3", "tap 4 4", "click FillButton", "drag 4 3 4 4");
+        Assert.Equal(5, Moves);
+        Run("click UndoButton", "click RedoButton");
+        Assert.Equal(5, Moves);
+        Assert.DoesNotContain("[Exception]", screen.ToString());
     }
 
     [Fact]
@@ -271,23 +284,25 @@ public class GameJobTests : GameTest, IDisposable
     public void SaveResume_LeavingSavesBoardMovesTimeHistory_ResetStartsFresh()
     {
         OpenStage(1);
-        Run("tap 1 0", "tap 3 0");
+        // The cross drag over two fills changes no cell but is a move.
+        Run("tap 1 0", "tap 0 2", "tap 1 2", "click BatuButton", "drag 0 2 1 2", "click FillButton", "tap 2 2");
         Run("click StageSelectButton");
-        Assert.Equal("0,1,0,1,0_0,0,0,0,0_0,0,0,0,0_0,0,0,0,0_0,0,0,0,0", SaveData.StageLoad(0));
+        Assert.Equal("0,1,0,0,0_0,0,0,0,0_1,1,1,0,0_0,0,0,0,0_0,0,0,0,0", SaveData.StageLoad(0));
         int saved = SaveData.PreTimeSaveLoad(0);
         Assert.True(saved > 0);
         // The tile shows the saved progress.
-        Assert.Contains("{.#.#./...../...../...../.....}", screen.ToString());
+        Assert.Contains("{.#.../...../###../...../.....}", screen.ToString());
 
         Run("down StageItem(Clone)#1", "up StageItem(Clone)#1");
         Assert.Equal("Game", Scene);
         Assert.Equal(1, Board[0, 1]);
-        Assert.Equal(1, Board[0, 3]);
-        Assert.Equal(2, Moves);
+        Assert.Equal(1, Board[2, 2]);
+        Assert.Equal(5, Moves);
         Assert.True((float)Ui.Get(Game, "timer") >= saved);
         Run("click UndoButton");
-        Assert.Equal(0, Board[0, 3]);
-        Assert.Equal(1, Moves);
+        Assert.Equal((0, 4), (Board[2, 2], Moves));
+        Run("click UndoButton", "click UndoButton");
+        Assert.Equal((1, 0, 2), (Board[2, 0], Board[2, 1], Moves));
 
         Run("click ResetButton");
         Assert.Equal("Game", Scene);

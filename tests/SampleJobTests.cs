@@ -300,7 +300,7 @@ public class SampleJobTests : GameTest
         GameObject other = new GameObject("Other");
         ObjectSetActive hider = Make<ObjectSetActive>("Hider", c => Set(c, "target", other));
         hider.OnClick();
-        Assert.True(!hider.gameObject.activeSelf && other.activeSelf); // its target is always itself
+        Assert.True(hider.gameObject.activeSelf && !other.activeSelf);
 
         Make<OpenUrl>("Link", c => Set(c, "url", "https://example.com/x")).Open();
         Assert.Equal(new[] { "https://example.com/x" }, Application.OpenedUrls);

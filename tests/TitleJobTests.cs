@@ -155,6 +155,7 @@ public class TitleJobTests : GameTest
         Assert.Equal("スタート", TextOf("StartButton"));
         Assert.Equal("lang_japanese", Shown("LanguageButton").GetComponent<Image>().sprite.name);
 
+        UnityEngine.Object.FindObjectOfType<SettingManager>().ChangeFlag(); // the title's has no game controller
         Commands.Run("click LanguageButton");
         Assert.Equal(("Start", "How to play"), (TextOf("StartButton"), TextOf("HelpTitle")));
         Assert.Equal("Fill cells using the numbers to reveal a picture.", TextOf("PageText1"));
@@ -185,6 +186,9 @@ public class TitleJobTests : GameTest
         {
             Launch();
             Assert.Contains("[Audio] play bgm_title (loop) volume 1\n", log.ToString());
+            SoundManager.StopBgm();
+            SoundManager.PlayBgm("bgm_title");
+            Assert.EndsWith("[Audio] stop bgm_title\n[Audio] play bgm_title (loop) volume 1\n", log.ToString());
             Commands.Run("click LanguageButton");
             Assert.Contains("[Audio] play se_push volume 1\n", log.ToString());
         }
@@ -226,6 +230,13 @@ public class TitleJobTests : GameTest
         Assert.Contains("Gmail    : taro@gmail.com\nUserID   : " + id + "\nVer      : 1.0.0\n", body);
         Assert.Contains("Device   : " + SystemInfo.deviceModel + "\nLanguage : Japanese\n", body);
         Assert.Null(Shown("ContactDialog"));
+
+        // A form with no category dropdown sends the mail without one.
+        Commands.Run("click ContactButton");
+        Ui.Set(UnityEngine.Object.FindObjectOfType<FeedBackManager>(), "dropdown", null);
+        Commands.Run("type GmailInput hanako");
+        Commands.Run("click ContactSendButton");
+        Assert.StartsWith("mailto:support@contact.example?subject=Nonogram&body=", Application.OpenedUrls[1]);
     }
 
     [Fact]

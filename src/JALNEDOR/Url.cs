@@ -81,7 +81,7 @@ namespace JALNEDOR
                 _ios;
 
             /// <summary>
-            /// This always reads _android; _ios is never consulted. _testMode selects _testing over
+            /// An iOS build reads _ios, any other build _android. _testMode selects _testing over
             /// _production.
             /// </summary>
             public string Url
@@ -89,7 +89,11 @@ namespace JALNEDOR
                 get
                 {
                     Platform p = null;
+#if UNITY_IOS
+                    p = _ios;
+#else
                     p = _android;
+#endif
                     return p._testMode ? p._testing : p._production;
                 }
             }

@@ -97,10 +97,10 @@ namespace JALNEDOR.Json
             bool isError = false;
             try
             {
-                if (!IsJson(www))
+                if (!string.IsNullOrEmpty(www.error))
                 {
                     isError = true;
-                    CurrentStatus = JsonConnectionStatus.JsonLack;
+                    CurrentStatus = JsonConnectionStatus.WWWError;
                     if (failure != null)
                     {
                         failure();
@@ -108,10 +108,10 @@ namespace JALNEDOR.Json
                     return;
                 }
 
-                if (!string.IsNullOrEmpty(www.error))
+                if (!IsJson(www))
                 {
                     isError = true;
-                    CurrentStatus = JsonConnectionStatus.WWWError;
+                    CurrentStatus = JsonConnectionStatus.JsonLack;
                     if (failure != null)
                     {
                         failure();
@@ -356,11 +356,14 @@ namespace JALNEDOR.Json
                 }
 
                 Array a = o as Array;
-                if (array != null)
+                if (a != null)
                 {
                     stringBuilder.Append(ArrayToString(a));
                 }
-                stringBuilder.Append(o);
+                else
+                {
+                    stringBuilder.Append(o);
+                }
             }
             if (stringBuilder == null)
             {
