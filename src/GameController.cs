@@ -163,8 +163,7 @@ public class GameController : GameControllerBase
     bool backFlg = false;
 
     /// <summary>
-    /// This constant is not referenced here. Hint reveals at most three cells through its own
-    /// literal 3.
+    /// The most cells one Hint reveals.
     /// </summary>
     const int HintOpenCount = 3;
     int hintCount = 0;
@@ -770,11 +769,11 @@ public class GameController : GameControllerBase
         // The first value holds whole minutes and the second the remaining seconds, each printed
         // as two digits. For example, timer 125.4 gives "02:05". From 60 minutes on, the text is
         // fixed at "59:59".
-        float result_sec = Mathf.Floor(timer / 60.0f);
-        float result_minute = Mathf.Floor(timer % 60.0f);
-        if (result_sec < 60f)
+        float result_minute = Mathf.Floor(timer / 60.0f);
+        float result_sec = Mathf.Floor(timer % 60.0f);
+        if (result_minute < 60f)
         {
-	        resultTimeText.text = string.Empty + Mathf.Floor(result_sec / 10.0f) % 10 + result_sec % 10 + ":" + Mathf.Floor(result_minute / 10.0f) % 10 + result_minute % 10;
+	        resultTimeText.text = string.Empty + Mathf.Floor(result_minute / 10.0f) % 10 + result_minute % 10 + ":" + Mathf.Floor(result_sec / 10.0f) % 10 + result_sec % 10;
         }
         else
         {
@@ -843,7 +842,7 @@ public class GameController : GameControllerBase
 	{
 
 		int pausei_num = 0;
-		int misspushi_num = 0;
+		int perfection_num = 0;
 		int clear_num = 0;
 		int hanbetu = 0;
 		for (int i = 0; i < yMax; i++)
@@ -860,7 +859,7 @@ public class GameController : GameControllerBase
 				}
 				if ((stageData[i,j] == 1)&&(inputData[i,j]== stageData[i,j]))
 				{
-					misspushi_num++;
+					perfection_num++;
 				}
 				if ((stageData[i, j] == 0) && (inputData[i, j] == 1))
 				{
@@ -868,11 +867,9 @@ public class GameController : GameControllerBase
 				}
 			}
 		}
-		JALNEDOR.PlayStatus.PlayStatus playstatus;
-
 		// This is the correct fills as a percentage of solution cells, truncated. For example, 18
 		// of 24 gives 75.
-		misspushi_num = (int)  (((float)misspushi_num / (float) clear_num) * 100f);
+		perfection_num = (int)  (((float)perfection_num / clear_num) * 100f);
 
 		this.playStatus.stage_level = SaveData.DifficultLevel;
 		// play_time is set again below from onePlayTimer. The later value, this session's time
@@ -884,13 +881,12 @@ public class GameController : GameControllerBase
 		this.playStatus.play_time = (int) this.onePlayTimer;
 		this.playStatus.play_time_all = (int) timer;
 		this.playStatus.hint = hintCount;
-		this.playStatus.perfection = misspushi_num;
+		this.playStatus.perfection = perfection_num;
 		this.playStatus.miss_count = hanbetu;
 		this.playStatus.play_count = SaveData.ChallengeCountLoad(SaveData.DifficultLevel);
 		this.playStatus.ui_select = SaveData.ControllerMode;
 		if (DataNotSend==false) {
-			playstatus = this.playStatus;
-			PlayStatusManager.Send(playstatus.generate_id, playstatus.stage_level, playstatus.result, playstatus.size, playstatus.paint_block_num, playstatus.play_time, playstatus.play_time_all, playstatus.hint, playstatus.perfection, playstatus.miss_count, playstatus.play_count, playstatus.ui_select, playstatus.debug, playstatus.app_ver, null, null);
+			PlayStatusManager.Send(this.playStatus.generate_id, this.playStatus.stage_level, this.playStatus.result, this.playStatus.size, this.playStatus.paint_block_num, this.playStatus.play_time, this.playStatus.play_time_all, this.playStatus.hint, this.playStatus.perfection, this.playStatus.miss_count, this.playStatus.play_count, this.playStatus.ui_select, this.playStatus.debug, this.playStatus.app_ver, null, null);
 		}
 	}
 
@@ -931,20 +927,19 @@ public class GameController : GameControllerBase
         {
             if (select1.x > select2.x)
             {
-                // Any cell in the line that is not already the mode means the stroke paints. The
-                // flag name is the reverse of its effect.
-                bool delete = false;
+                // Any cell in the line that is not already the mode means the stroke paints.
+                bool paint = false;
                 for (int x = select1.x; x >= select2.x; x--)
                 {
                     if (inputData[select1.y, x] != (int)inputMode)
                     {
-                        delete = true;
+                        paint = true;
                     }
                 }
 
                 for (int x = select1.x; x >= select2.x; x--)
                 {
-                    if (!delete)
+                    if (!paint)
                     {
                         // Every cell already holds the mode, so the whole line is cleared.
                         MassDataInput(select1.y, x, 0);
@@ -962,18 +957,18 @@ public class GameController : GameControllerBase
             }
             else
             {
-                bool delete = false;
+                bool paint = false;
                 for (int x = select1.x; x <= select2.x; x++)
                 {
                     if (inputData[select1.y, x] != (int)inputMode)
                     {
-                        delete = true;
+                        paint = true;
                     }
                 }
 
                 for (int x = select1.x; x <= select2.x; x++)
                 {
-                    if (!delete)
+                    if (!paint)
                     {
                         MassDataInput(select1.y, x, 0);
                     }
@@ -991,18 +986,18 @@ public class GameController : GameControllerBase
         {
             if (select1.y > select2.y)
             {
-                bool delete = false;
+                bool paint = false;
                 for (int y = select1.y; y >= select2.y; y--)
                 {
                     if (inputData[y, select1.x] != (int)inputMode)
                     {
-                        delete = true;
+                        paint = true;
                     }
                 }
 
                 for (int y = select1.y; y >= select2.y; y--)
                 {
-                    if (!delete)
+                    if (!paint)
                     {
                         MassDataInput(y, select1.x, 0);
                     }
@@ -1017,18 +1012,18 @@ public class GameController : GameControllerBase
             }
             else
             {
-                bool delete = false;
+                bool paint = false;
                 for (int y = select1.y; y <= select2.y; y++)
                 {
                     if (inputData[y, select1.x] != (int)inputMode)
                     {
-                        delete = true;
+                        paint = true;
                     }
                 }
 
                 for (int y = select1.y; y <= select2.y; y++)
                 {
-                    if (!delete)
+                    if (!paint)
                     {
                         MassDataInput(y, select1.x, 0);
                     }
@@ -4424,9 +4419,9 @@ public class GameController : GameControllerBase
             tempMassList[count2] = tmp;
         }
 
-        if (tempMassList.Count >= 3)
+        if (tempMassList.Count >= HintOpenCount)
         {
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < HintOpenCount; i++)
             {
                 MassDataInput(tempMassList[i].y, tempMassList[i].x, 1);
             }
@@ -4502,11 +4497,11 @@ public class GameController : GameControllerBase
 
         string history = string.Empty;
 
-        foreach (string massData in historyList)
+        foreach (string historyEntry in historyList)
         {
             // Every entry, including the last, ends with "_". Initilaize drops the resulting empty
             // piece on load.
-            history = history + massData + "_";
+            history = history + historyEntry + "_";
         }
 
         SaveData.PreHistoryRecord(SaveData.DifficultLevel, history);
