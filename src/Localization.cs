@@ -225,9 +225,7 @@ public class Localization : ScriptableObject
         for (int i = _keyAndUGUITextList.Count - 1; i >= 0; i--)
         {
             // The test is Unity's == against null, which also treats destroyed components as null.
-            bool isNull = _keyAndUGUITextList[i].text is UnityEngine.Object
-                    ? (_keyAndUGUITextList[i].text as UnityEngine.Object) == null
-                    : true;
+            bool isNull = _keyAndUGUITextList[i].text == null;
             if (isNull)
             {
                 _keyAndUGUITextList.RemoveAt(i);

@@ -114,12 +114,12 @@ public class Purchase2Sample : MonoBehaviour
         Log("Purchase2Sample.GetProductFailure");
     }
 
-    private void PurchaseSuccess(PurchaseExecutor purchaseProduct)
+    private void PurchaseSuccess(PurchaseExecutor purchaseExecutor)
     {
         Log("Purchase2Sample.PurchaseSuccess");
     }
 
-    private void PurchaseFailure(PurchaseExecutor purchaseProduct)
+    private void PurchaseFailure(PurchaseExecutor purchaseExecutor)
     {
         Log("Purchase2Sample.PurchaseFailure");
     }

@@ -60,7 +60,7 @@ public class StagePageCreate : MonoBehaviour
 
         // Content height grows one row per three stages: 7 stages give ceil(7/3)=3 rows,
         // 3*185=555.
-        scrollField.sizeDelta = new Vector2(100, scrollInter * Mathf.Ceil((float)count / (float)wCount));
+        scrollField.sizeDelta = new Vector2(100, scrollInter * Mathf.Ceil((float)count / wCount));
 
         for (int i = 0; i < count; i++)
         {

@@ -40,7 +40,7 @@ public class StageSelectManager : MonoBehaviour
     private Vector3 downPositin = Vector3.zero;
     private Vector3 upPositin = Vector3.zero;
 
-    private int chooseButtonStageNumber = 1;
+    private int chooseButtonGenreNumber = 1;
 
     private void Start()
     {
@@ -52,7 +52,7 @@ public class StageSelectManager : MonoBehaviour
         // list. Reset afterward so a later visit starts at genres.
         if (SaveData.SelectBack != -1)
         {
-            chooseButtonStageNumber = SaveData.SelectBack;
+            chooseButtonGenreNumber = SaveData.SelectBack;
             genreObj.SetActive(false);
             // Pages are created in genre order, so the genre index is also the index in stageList.
             stageList[SaveData.SelectBack].gameObject.SetActive(true);
@@ -117,7 +117,7 @@ public class StageSelectManager : MonoBehaviour
     public void GenreDown(int id, Image image)
     {
         buttonDownFlg = true;
-        chooseButtonStageNumber = id;
+        chooseButtonGenreNumber = id;
         chooseButtonStageImage = image;
 
         if (chooseButtonStageImage != null)
@@ -125,7 +125,7 @@ public class StageSelectManager : MonoBehaviour
             chooseButtonStageImage.sprite = buttonSprite2;
 
             // Genre 0 has its own beginner sprites for pressed and released states.
-            if(chooseButtonStageNumber == 0)
+            if(chooseButtonGenreNumber == 0)
             {
                 chooseButtonStageImage.sprite = beginnerSprite2;
             }
@@ -150,7 +150,7 @@ public class StageSelectManager : MonoBehaviour
                 {
                     chooseButtonStageImage.sprite = buttonSprite1;
 
-                    if (chooseButtonStageNumber == 0)
+                    if (chooseButtonGenreNumber == 0)
                     {
                         chooseButtonStageImage.sprite = beginnerSprite1;
                     }
@@ -167,7 +167,7 @@ public class StageSelectManager : MonoBehaviour
             {
                 chooseButtonStageImage.sprite = buttonSprite1;
 
-                if (chooseButtonStageNumber == 0)
+                if (chooseButtonGenreNumber == 0)
                 {
                     chooseButtonStageImage.sprite = beginnerSprite1;
                 }
@@ -187,7 +187,7 @@ public class StageSelectManager : MonoBehaviour
             buttonDownFlg = false;
             SoundManager.PlaySe(se_Push);
 
-            stageList[chooseButtonStageNumber].gameObject.SetActive(true);
+            stageList[chooseButtonGenreNumber].gameObject.SetActive(true);
             genreObj.SetActive(false);
         }
     }
@@ -202,7 +202,7 @@ public class StageSelectManager : MonoBehaviour
         {
             if (page.gameObject.activeSelf)
             {
-                stageList[chooseButtonStageNumber].gameObject.SetActive(false);
+                stageList[chooseButtonGenreNumber].gameObject.SetActive(false);
                 genreObj.SetActive(true);
                 return;
             }

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 /// <summary>
 /// Forwards pointer down, up and enter on this UI element to its Mass.
 /// </summary>
-public class TapController : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler, IPointerUpHandler, IEventSystemHandler
+public class TapController : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler, IPointerUpHandler
 {
     public Mass target;
 

@@ -114,8 +114,7 @@ namespace JALNEDOR
             string[] languageArray = language.ToLower().Replace(" ", string.Empty).Replace("　", string.Empty).Split(',');
             string systemLanguage = Application.systemLanguage.ToString().ToLower().Replace(" ", string.Empty).Replace("　", string.Empty);
 
-            // Counts the plain (non-negated) entries despite the name.
-            int negation = 0;
+            int plainCount = 0;
             for (int i = 0, max = languageArray.Length; i < max; i++)
             {
                 string s = languageArray[i];
@@ -129,7 +128,7 @@ namespace JALNEDOR
                 bool result = (s[0] != '!');
                 if (result)
                 {
-                    negation++;
+                    plainCount++;
                 }
 
                 // Substring match against the Unity SystemLanguage name, lower-cased with half-
@@ -143,7 +142,7 @@ namespace JALNEDOR
             // With no match, a list made only of negations allows every other language; any plain
             // entry turns it into an allow-list. For example "!japanese" passes English, while
             // "english" rejects Japanese.
-            return negation == 0;
+            return plainCount == 0;
         }
     }
 }

@@ -131,10 +131,9 @@ namespace JALNEDOR.Json
                     return;
                 }
 
-                JsonBase json = result;
                 // The server must report eof true and no error; a parsed reply without eof still
                 // counts as a failure.
-                if (json == null || !string.IsNullOrEmpty(json.error) || !json.eof)
+                if (result == null || !string.IsNullOrEmpty(result.error) || !result.eof)
                 {
                     isError = true;
                     CurrentStatus = JsonConnectionStatus.Failure;
